@@ -67,13 +67,12 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    // With no column chosen the lookup runs on PN_TP_CODE, but the panel's
-                    // "column" slot is given the lookup text itself, not a column name.
+                    // With no column chosen the lookup runs on PN_TP_CODE.
                     this._XEventArgs.Data["LOOKUP_DATA"] = _UID02213AV.ZZLookup;
                     this._XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PN_TP_CODE";
 
                     _UID02213AV.ZZPanels["UID02213A", "lookup"] = _UID02213AV.ZZLookup;
-                    _UID02213AV.ZZPanels["UID02213A", "column"] = _UID02213AV.ZZLookup;
+                    _UID02213AV.ZZPanels["UID02213A", "column"] = _UID02213AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")

@@ -295,17 +295,17 @@ namespace Ixlelin.UserPanel
 			foreach (StreamObject.VContexts oCDF in objZZCDF.ZZCDFS)
 			{
 				AComponent objWebCDF;
-				// The control type for each user-defined field is picked from its CDF values.
+				// The control type for each user-defined field is picked from its CDF_TP_CODE.
 				// Anything that matches no branch falls back to a text box.
 				if (oCDF.getValue("CDF_TP_CODE") == "D")
 				{
 					objWebCDF = new WebDateBox();
 				}
-				else if (oCDF.getValue("CDF_CODE") == "L")
+				else if (oCDF.getValue("CDF_TP_CODE") == "L")
 				{
 					objWebCDF = new WebCheckBox();
 				}
-				else if (oCDF.getValue("CDF_CODE") == "N")
+				else if (oCDF.getValue("CDF_TP_CODE") == "N")
 				{
 					objWebCDF = new WebFloatBox();
 				}
