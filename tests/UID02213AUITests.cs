@@ -106,6 +106,26 @@ namespace UID02213A.Tests
 		}
 
 		[Fact]
+		public void TheListShowsFifteenRowsAPageWithTheNextAndPreviousPage()
+		{
+			for (int i = 10; i < 24; i++)
+			{
+				TestDb.AddRow("D" + i, "Delta " + i);
+			}
+
+			string sHtml = TestDb.Page("ZZLiveBlock=DEMO");
+			Assert.Equal(15, ListRows(sHtml).Count);
+			Assert.Contains("Page &gt;", sHtml);
+			Assert.DoesNotContain("&lt; Page", sHtml);
+
+			sHtml = Post("ZZEventArgs=&ZZEventStatus=VIEW&Txt_PNTPCDM_PN_TP_CODE=A&Wxf_PAGE=2");
+			Assert.Equal("A", Code(sHtml));
+			Assert.Equal(2, ListRows(sHtml).Count);
+			Assert.Contains("&lt; Page", sHtml);
+			Assert.DoesNotContain("Page &gt;", sHtml);
+		}
+
+		[Fact]
 		public void Pickup_ShowsTheRowOfTheListThatWasPicked()
 		{
 			Match objRow = ListRows(TestDb.Page("ZZLiveBlock=DEMO"))[2];
