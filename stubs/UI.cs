@@ -340,6 +340,14 @@ namespace Ixlelin.Framework.UI
 			return "<input type=\"" + sType + "\"" + sName + sLocked + " maxlength=\"" + objComponent.Length + "\" value=\"" + E(objComponent.Text) + "\" />";
 		}
 
+		/// <summary>
+		/// A button that posts the list's page iPage and keeps the view status.
+		/// </summary>
+		private string PageButton(WebCellsPanel objPanel, int iPage, string sCaption)
+		{
+			return "<button type=\"button\" onclick=\"" + E("return zzPage('" + objPanel.Name + "_PAGE', " + iPage + ", '" + VIEW_STATUS_CODE + "')") + "\">" + sCaption + "</button>";
+		}
+
 		private const string SCRIPT = @"<script>
 function zzPost(sArgs, sStatus, bClear) {
   var f = document.getElementById('ZZForm');
@@ -453,12 +461,12 @@ function zzPage(sField, iPage, sStatus) { document.getElementById('ZZForm')[sFie
 				objTextWriter.Write("</table>\n<div class=\"pages\">");
 				if (objPanel.Page > 1)
 				{
-					objTextWriter.Write("<button type=\"button\" onclick=\"" + E("return zzPage('" + objPanel.Name + "_PAGE', " + (objPanel.Page - 1) + ", '" + VIEW_STATUS_CODE + "')") + "\">&lt; Page</button> ");
+					objTextWriter.Write(PageButton(objPanel, objPanel.Page - 1, "&lt; Page") + " ");
 				}
 				objTextWriter.Write("Page " + objPanel.Page);
 				if (objPanel.HasNext)
 				{
-					objTextWriter.Write(" <button type=\"button\" onclick=\"" + E("return zzPage('" + objPanel.Name + "_PAGE', " + (objPanel.Page + 1) + ", '" + VIEW_STATUS_CODE + "')") + "\">Page &gt;</button>");
+					objTextWriter.Write(" " + PageButton(objPanel, objPanel.Page + 1, "Page &gt;"));
 				}
 				objTextWriter.Write("</div>\n");
 			}
