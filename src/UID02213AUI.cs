@@ -315,6 +315,8 @@ namespace Ixlelin.UserPanel
           }
           catch (Exception exc)
           {
+                _UID02213AV.Exceptions.Add(new LogisticException("UID02213A", exc.Message, ""));
+
                 ZZTrace.Error(ZFILE_NAME, exc);
              
                 // Rollback errors on this path are swallowed entirely.

@@ -176,6 +176,14 @@ namespace UID02213A.Tests
 			Assert.Equal(2, objWxf.Rows.Count);
 			Assert.Equal("Alpine", objWxf.Rows[1]["PN_TP_NAME01"]);
 			Assert.Equal(Entity("C").PK_DATA, objWxf.Rows[1]["PK_DATA"]);
+
+			Trans.Commit();
+			for (int i = 10; i < 22; i++)
+			{
+				TestDb.AddRow("D" + i, "Alp " + i);
+			}
+			objArgs.Top = 12;
+			Assert.Equal(12, TestDb.Logic(Trans).Search(objArgs, Entity("")).Wxf.Rows.Count);
 		}
 
 		[Fact]
