@@ -92,7 +92,7 @@ namespace Ixlelin.UserPanel
 		 */
 		public void setValue()
 		{
-			_UID02213AEntity.PN_TP_CODE = _Convert.ToString(((AComponent)objPNTPCDM_PN_TP_CODE).Text);
+			_UID02213AEntity.PN_TP_CODE = _Convert.ToString(objPNTPCDM_PN_TP_CODE.Text);
 			// On the first request, with no postback, a non-empty lnk_PNTPCDM_PN_TP_CODE query
 			// value replaces whatever the code box holds, so a link can open a given record. On
 			// postback the typed value is kept. An empty query value never overwrites it.
@@ -105,8 +105,8 @@ namespace Ixlelin.UserPanel
 					_UID02213AEntity.PN_TP_CODE = ZZGeneral.XRequest("lnk_PNTPCDM_PN_TP_CODE");
 				}
 			}
-			_UID02213AEntity.PN_TP_NAME01 = _Convert.ToString(((AComponent)objPNTPCDM_PN_TP_NAME01).Text);
-			_UID02213AEntity.PN_TP_RMKS = _Convert.ToString(((AComponent)objPNTPCDM_PN_TP_RMKS).Text);
+			_UID02213AEntity.PN_TP_NAME01 = _Convert.ToString(objPNTPCDM_PN_TP_NAME01.Text);
+			_UID02213AEntity.PN_TP_RMKS = _Convert.ToString(objPNTPCDM_PN_TP_RMKS.Text);
 		}
 		
 		/// <summary>
@@ -117,21 +117,21 @@ namespace Ixlelin.UserPanel
 		{
 			//Cs' Items.
 			objWebPanels["UID02213A", "XPN_TP_CODE"] = _Convert.ToString(_UID02213AEntity.PN_TP_CODE);
-			((AComponent)objPNTPCDM_PN_TP_CODE).Text = _Convert.ToString(_UID02213AEntity.PN_TP_CODE);
-			((AComponent)objPNTPCDM_PN_TP_NAME01).Text = _Convert.ToString(_UID02213AEntity.PN_TP_NAME01);
-			((AComponent)objPNTPCDM_PN_TP_RMKS).Text = _Convert.ToString(_UID02213AEntity.PN_TP_RMKS);
+			objPNTPCDM_PN_TP_CODE.Text = _Convert.ToString(_UID02213AEntity.PN_TP_CODE);
+			objPNTPCDM_PN_TP_NAME01.Text = _Convert.ToString(_UID02213AEntity.PN_TP_NAME01);
+			objPNTPCDM_PN_TP_RMKS.Text = _Convert.ToString(_UID02213AEntity.PN_TP_RMKS);
 			//Non-Authorize Items.
-			((AComponent)objPNTPCDM_USECURITY_CODE1).Text = _UID02213AEntity.USECURITY_CODE1;
-			((AComponent)objPNTPCDM_USECURITY_CODE2).Text = _UID02213AEntity.USECURITY_CODE2;
-			((AComponent)objPNTPCDM_USECURITY_CODE3).Text = _UID02213AEntity.USECURITY_CODE3;
-			((AComponent)objPNTPCDM_USECURITY_CODE4).Text = _UID02213AEntity.USECURITY_CODE4;
-			((AComponent)objPNTPCDM_USECURITY_CODE5).Text = _UID02213AEntity.USECURITY_CODE5;
-			((AComponent)objPNTPCDM_USECURITY_CODE6).Text = _UID02213AEntity.USECURITY_CODE6;
-			((AComponent)objPNTPCDM_USECURITY_RIGHT).Text = _UID02213AEntity.USECURITY_RIGHT.ToString();
-			((AComponent)objPNTPCDM_UZADD_DATE).Text = _UID02213AEntity.UZADD_DATE;
-			((AComponent)objPNTPCDM_UZADD_USER).Text = _UID02213AEntity.UZADD_USER;
-			((AComponent)objPNTPCDM_UZCHG_DATE).Text = _UID02213AEntity.UZCHG_DATE;
-			((AComponent)objPNTPCDM_UZCHG_USER).Text = _UID02213AEntity.UZCHG_USER;
+			objPNTPCDM_USECURITY_CODE1.Text = _UID02213AEntity.USECURITY_CODE1;
+			objPNTPCDM_USECURITY_CODE2.Text = _UID02213AEntity.USECURITY_CODE2;
+			objPNTPCDM_USECURITY_CODE3.Text = _UID02213AEntity.USECURITY_CODE3;
+			objPNTPCDM_USECURITY_CODE4.Text = _UID02213AEntity.USECURITY_CODE4;
+			objPNTPCDM_USECURITY_CODE5.Text = _UID02213AEntity.USECURITY_CODE5;
+			objPNTPCDM_USECURITY_CODE6.Text = _UID02213AEntity.USECURITY_CODE6;
+			objPNTPCDM_USECURITY_RIGHT.Text = _UID02213AEntity.USECURITY_RIGHT.ToString();
+			objPNTPCDM_UZADD_DATE.Text = _UID02213AEntity.UZADD_DATE;
+			objPNTPCDM_UZADD_USER.Text = _UID02213AEntity.UZADD_USER;
+			objPNTPCDM_UZCHG_DATE.Text = _UID02213AEntity.UZCHG_DATE;
+			objPNTPCDM_UZCHG_USER.Text = _UID02213AEntity.UZCHG_USER;
 		}
 		
 		/// <summary>
@@ -143,7 +143,7 @@ namespace Ixlelin.UserPanel
 
 			UID_CODE = "UID02213A";
 			DbName = Ixlelin.Framework.Util.ZZGeneral.DbName();
-			((AComponent)_STATUS_DATA).OnInit(objHttpContext);
+			_STATUS_DATA.OnInit(objHttpContext);
 			_STATUS_DATA["ZZXUID_CODE"] = UID_CODE;
 			_STATUS_DATA["ZZUSQL_CODE"] = "QID02213A";
 			ZZEventOpts = _STATUS_DATA["ZZEventOpts"];
@@ -506,7 +506,7 @@ namespace Ixlelin.UserPanel
 			{
 				// The list is filtered only when both a search column and a search text are
 				// present. If either is empty, the list is shown unfiltered.
-				if (((AComponent)_WebOption).Text != "" && ((AComponent)_WebLookup).Text != "")
+				if (_WebOption.Text != "" && _WebLookup.Text != "")
 				{
 					// The columns listed here must match the columns offered in _WebOption in
 					// OnInit, or the any-column search and the per-column choices will cover
@@ -515,13 +515,13 @@ namespace Ixlelin.UserPanel
 					sAny = sAny + ";PNTPCDM.PN_TP_CODE";
 					sAny = sAny + ";PNTPCDM.PN_TP_NAME01";
 					sAny = sAny + ";PNTPCDM.PN_TP_RMKS";
-					StreamObject.ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx" + ((AComponent)_WebOption).Text);
+					StreamObject.ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx" + _WebOption.Text);
 
 					// An option value that holds a semicolon is already a column list, so it is
 					// passed through as an any-column search over those columns.
-					if (((AComponent)_WebOption).Text.IndexOf(";") >= 0)
+					if (_WebOption.Text.IndexOf(";") >= 0)
 					{
-						_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", ((AComponent)_WebOption).Text, ((AComponent)_WebLookup).Text);
+						_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", _WebOption.Text, _WebLookup.Text);
 					}
 					else
 					{
@@ -529,10 +529,10 @@ namespace Ixlelin.UserPanel
 						// ";PNTPCDM.PN_TP_CODE;PNTPCDM.PN_TP_NAME01;PNTPCDM.PN_TP_RMKS", which
 						// starts with a semicolon. Any other single value is a column name and
 						// becomes a plain where clause.
-						if (((AComponent)_WebOption).Text == "ZZLOOKUP_ANY_COLUMN")
-							_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", sAny, ((AComponent)_WebLookup).Text);
+						if (_WebOption.Text == "ZZLOOKUP_ANY_COLUMN")
+							_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", sAny, _WebLookup.Text);
 						else
-							_WebCellsPanel.AddXWhereClause("", ((AComponent)_WebOption).Text, ((AComponent)_WebLookup).Text);
+							_WebCellsPanel.AddXWhereClause("", _WebOption.Text, _WebLookup.Text);
 
 					}
 				}
@@ -558,14 +558,14 @@ namespace Ixlelin.UserPanel
 
 		public string ZZLookup
 		{//貸給下層程式使用
-			get { return ((AComponent)_WebLookup).Text; }
-			set { ((AComponent)_WebLookup).Text = value; }
+			get { return _WebLookup.Text; }
+			set { _WebLookup.Text = value; }
 		}
 
 		public string ZZWebOption
 		{//貸給下層程式使用
-			get { return ((AComponent)_WebOption).Text; }
-			set { ((AComponent)_WebOption).Text = value; }
+			get { return _WebOption.Text; }
+			set { _WebOption.Text = value; }
 		}
 
 		public WebPanels ZZPanels
