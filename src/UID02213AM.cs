@@ -209,8 +209,6 @@ namespace Ixlelin.UserPanel
 				return _Entity;
 			}
 
-			List<UID02213AE>    _Entitys = new List<UID02213AE>();
-
 			CriteriaRetrieve objRetrieve = new CriteriaRetrieve(typeof(PNTPCDMEntity));
 			objRetrieve.Top         = objEventArgs.Top;
 			objCondition            = objRetrieve.NewCondition();
@@ -376,8 +374,6 @@ namespace Ixlelin.UserPanel
 				return _Entity;
 			}
 			PNTPCDMEntity objEntity  = new PNTPCDMEntity();
-		    ZZHDKeyLib hdk           = new ZZHDKeyLib();
-		    hdk.Trans                = Trans;
 
 			objEntity.PN_TP_CODE			= _Entity.PN_TP_CODE;
 			// A Verified result means the code is already stored, so a duplicate insert is

@@ -150,8 +150,7 @@ namespace Ixlelin.UserPanel
         public override void OnDefault()
         {
 
-          UID02213AE UID02213AE = new UID02213AE();
-          UID02213AE = _UID02213AM.Default(_UID02213AV.Entity);
+          UID02213AE UID02213AE = _UID02213AM.Default(_UID02213AV.Entity);
 
           if (UID02213AE.Exceptions.Count == 0)
           {
@@ -172,8 +171,7 @@ namespace Ixlelin.UserPanel
         public override void OnUpdate()
         {
 
-            UID02213AE UID02213AE = new UID02213AE();
-            UID02213AE = _UID02213AM.Update(_UID02213AV.Entity);
+            UID02213AE UID02213AE = _UID02213AM.Update(_UID02213AV.Entity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + UID02213AE.DATA_STATUS_CODE);
 
@@ -201,8 +199,7 @@ namespace Ixlelin.UserPanel
         public override void OnAddNew()
         {
 
-            UID02213AE UID02213AE = new UID02213AE();
-          UID02213AE = _UID02213AM.AddNew(_UID02213AV.Entity);
+            UID02213AE UID02213AE = _UID02213AM.AddNew(_UID02213AV.Entity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + UID02213AE.DATA_STATUS_CODE);
 
@@ -234,8 +231,7 @@ namespace Ixlelin.UserPanel
         public override void OnDelete()
         {
 
-            UID02213AE UID02213AE = new UID02213AE();
-          UID02213AE = _UID02213AM.Delete(_UID02213AV.Entity);
+            UID02213AE UID02213AE = _UID02213AM.Delete(_UID02213AV.Entity);
 
           if (UID02213AE.Exceptions.Count == 0)
           {
@@ -341,7 +337,6 @@ namespace Ixlelin.UserPanel
           // The view must be initialized first: DbName, event args, view status and logon id are
           // all read from it.
           this._UID02213AV.OnInit(objHttpContext);
-          base.DbName = this._UID02213AV.DbName;
           base.DbName = this._UID02213AV.DbName;
           base.ZZEventArgs = this._UID02213AV.ZZEventArgs;
           base.ZZVIEW_STATUS_CODE = this._UID02213AV.ZZVIEW_STATUS_CODE;

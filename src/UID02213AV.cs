@@ -409,8 +409,6 @@ namespace Ixlelin.UserPanel
 			objPNTPCDM_XUID_CODE.Text = ("UID02213A");
 			oXForm.AuthObject(objPNTPCDM_XUID_CODE);
 
-			string sXUID_Help = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-
 			objDepend.Process();
 			oXForm.AddXDepend(objDepend.Depends);
 

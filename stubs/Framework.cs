@@ -265,14 +265,6 @@ namespace Ixlelin.Framework
 	}
 
 	/// <summary>
-	/// Plain stand-in: src/ only sets Trans.
-	/// </summary>
-	public class ZZHDKeyLib
-	{
-		public StreamContext Trans;
-	}
-
-	/// <summary>
 	/// The sign-in stand-in: a live block names a logon in ZZLIVEBLOCK; an unknown block is empty.
 	/// </summary>
 	public class XLiveManagement
