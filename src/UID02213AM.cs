@@ -154,9 +154,9 @@ namespace Ixlelin.UserPanel
 			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
 
-		    foreach(AttributeMapping ColumnMappings in objQLite.AttributeMappings)
+		    foreach(AttributeMapping ColumnMapping in objQLite.AttributeMappings)
             {
-			    objWxf.XDeclare(ColumnMappings);
+			    objWxf.XDeclare(ColumnMapping);
             }
 
 			objWxf.XDeclareFinal();
@@ -170,15 +170,15 @@ namespace Ixlelin.UserPanel
 				objWxf.AddNew();
 
 				int i = 0;
-		        foreach(AttributeMapping ColumnMappings in objQLite.AttributeMappings)
+		        foreach(AttributeMapping ColumnMapping in objQLite.AttributeMappings)
                 {
 			        // Values are read by position, so the column order of the query must match the
 			        // order of AttributeMappings.
 			        object objObject = objQueryRows[i];
-			        objWxf[ColumnMappings.Name]	= objObject;
+			        objWxf[ColumnMapping.Name]	= objObject;
 			        // This loads the column definition, which tells whether the column is part of
 			        // the primary key.
-			        objCOLUMN.getDefault(ColumnMappings.TableName, ColumnMappings.ColumnName);
+			        objCOLUMN.getDefault(ColumnMapping.TableName, ColumnMapping.ColumnName);
 
 			        if (objCOLUMN.PK_COLUMN_BIT)
 			        {
@@ -186,7 +186,7 @@ namespace Ixlelin.UserPanel
                         // Each key column is Base64-encoded as "name=value", and the parts are
                         // joined with '|'. Example: key columns A=1 and B=2 give Base64("A=1") +
                         // "|" + Base64("B=2").
-                        PK_DATA += ZZGeneral.Base64Encoder(ColumnMappings.ColumnName + "=" + objObject);
+                        PK_DATA += ZZGeneral.Base64Encoder(ColumnMapping.ColumnName + "=" + objObject);
 			        }
 			        i++;
                 }
@@ -535,7 +535,7 @@ namespace Ixlelin.UserPanel
 			return _Entity;
 		}
 
-		public UID02213AE UserDefine(XEventArgs cMethod, UID02213AE _Entity)
+		public UID02213AE UserDefine(XEventArgs objEventArgs, UID02213AE _Entity)
 		{
 			return _Entity;
 		}
